@@ -1,0 +1,8 @@
+using UnityEngine;
+
+[System.Serializable]
+public class startState
+{
+    public string name     = "undefined";
+    public double level;
+}
