@@ -35,6 +35,8 @@ public class GameTests
 
     private static List<string> namesAt(float x) => drawnAt(x).Select(r => r.sprite.name).ToList();
 
+    private static float hungerAt(float x) => drawnAt(x).Single(r => r.sprite.name == "hunger").transform.localScale.x;
+
     private static SpriteRenderer groundOf(int tile) => find("tile" + tile).GetComponent<Tile>().Ground.GetComponent<SpriteRenderer>();
 
     [Fact]
@@ -91,14 +93,14 @@ public class GameTests
     public void creatureEatsWhatIsLeftWhenLessThanItsRate()
     {
         frames(13);
-        Assert.Equal(0.95f, drawnAt(2).Single(r => r.sprite.name == "hunger").transform.localScale.x, 3);
+        Assert.Equal(0.95f, hungerAt(2), 3);
     }
 
     [Fact]
     public void hungerBarShowsNutritionBelow100()
     {
         frames(5);
-        Assert.Equal(0.45f, drawnAt(6).Single(r => r.sprite.name == "hunger").transform.localScale.x, 3);
+        Assert.Equal(0.45f, hungerAt(6), 3);
     }
 
     [Fact]
