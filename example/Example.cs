@@ -51,9 +51,9 @@ public static class Example
         settings.environmental.Add(new Environmental { name = "grass", growth = 0.5, layer = 1 });
         settings.environmental.Add(new Environmental { name = "flowers", growth = 0.25, layer = 2 });
         settings.cretures.Add(new CreatureSettings { name = "rabbit", foodSource = "grass", foodNutrition = 10, eatRate = 1,
-                                                     metabolism = 10, initalNutrition = 100, Graphics = art("", "rabbit").Graphics });
+                                                     metabolism = 10, initalNutrition = 100, Graphics = sprites("rabbit") });
         settings.cretures.Add(new CreatureSettings { name = "bee", foodSource = "flowers", foodNutrition = 10, eatRate = 0.5,
-                                                     metabolism = 10, initalNutrition = 50, Graphics = art("", "bee").Graphics });
+                                                     metabolism = 10, initalNutrition = 50, Graphics = sprites("bee") });
 
         GameObject prefabs = new GameObject("prefabs");
         prefabs.SetActive(false);
@@ -100,9 +100,15 @@ public static class Example
         set(probe.AddComponent<Probe>(), "p", p);
     }
 
-    private static GraphicSet art(string name, params string[] sprites)
+    private static GraphicSet art(string name, params string[] names)
     {
-        return new GraphicSet { name = name, Graphics = sprites.Select(s => new Sprite { name = s }).ToList() };
+        return new GraphicSet { name = name, Graphics = sprites(names) };
+    }
+
+    /// <summary>Blank placeholder sprites, known by name only.</summary>
+    private static List<Sprite> sprites(params string[] names)
+    {
+        return names.Select(s => new Sprite { name = s }).ToList();
     }
 
     private static GameObject child(string name, GameObject parent)
