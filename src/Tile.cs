@@ -60,16 +60,14 @@ public class Tile : MonoBehaviour
             localStat ls = new localStat();
             ls.name  = layer;
             ls.level = 0;
-            ls.max   = Convert.ToDouble(setting.graphics[layer].Count);
+            ls.max   = setting.graphics[layer].Count;
             if (SpriteAnchor == null || SpriteObject == null)
             {
                 Debug.LogError("NO SPRITE ANCHOR!");
             }
             else
             {
-                GameObject go = null;
-                go = Instantiate(SpriteObject,SpriteAnchor.transform);
-                ls.graphic  = go;
+                ls.graphic  = Instantiate(SpriteObject,SpriteAnchor.transform);
                 ls.graphic.GetComponent<SpriteRenderer>().sprite = null;
                 ls.graphic.GetComponent<SpriteRenderer>().sortingOrder = setting.enviroment[layer].layer;
             }
