@@ -11,11 +11,9 @@ public class Creature : MonoBehaviour
     {
         active = true;
         type         = name;
-        Sprite graph = setting.graphics[type][0];
-        GetComponent<SpriteRenderer>().sprite = graph;
+        GetComponent<SpriteRenderer>().sprite = setting.graphics[type][0];
         nutrition                             = setting.creatures[type].initalNutrition;
-        Vector3 pos = transform.parent.transform.position;
-        transform.position = pos;
+        transform.position = transform.parent.transform.position;
     }
 
     private void Update()
@@ -48,8 +46,7 @@ public class Creature : MonoBehaviour
 
     public void centerOnParrent()
     {
-        Vector3 pos        = transform.parent.transform.position;
-        transform.position = pos;
+        transform.position = transform.parent.transform.position;
     }
 
     public void hide(bool set)

@@ -98,10 +98,8 @@ public class Tile : MonoBehaviour
             }
             else
             {
-                Sprite graph = setting.graphics[layer][sub];
-                cur.graphic.GetComponent<SpriteRenderer>().sprite = graph;
-                Vector3 pos = SpriteAnchor.transform.position;
-                cur.graphic.transform.position   = pos;
+                cur.graphic.GetComponent<SpriteRenderer>().sprite = setting.graphics[layer][sub];
+                cur.graphic.transform.position                    = SpriteAnchor.transform.position;
             }
         }
     }
