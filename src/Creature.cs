@@ -31,7 +31,7 @@ public class Creature : MonoBehaviour
                 GetComponent<SpriteRenderer>().sprite = null;
                 hungerBar.setVisible(false);
             }
-            if (nutrition < 100 & active)
+            if (nutrition < 100 && active)
             {
                 hungerBar.setVisible(true);
                 hungerBar.setLevel((float) (nutrition / 100));
